@@ -267,7 +267,7 @@ public class MotorControl : MonoBehaviour
 		
 		if (!isBodyShaking)
 		{
-			bodyShakeTargetAngle = 0f;
+			bodyShakeTargetAngle = isBodyTiltLeft ? 15f : (isbodyTiltRight ? -15f : 0f);
 			
 			// Same wrap-around fix as in UpdateBodyTilt, keeping the lerp on the short arc.
 			if (bodyShakeTargetAngle >= tmpAngle) 

@@ -75,7 +75,7 @@ public class JobTests
 		Input.SetAxis("Horizontal", -1f);
 		Engine.Run(150);
 		Assert.Equal(-6f, rider.position.x);
-		Assert.InRange(body.eulerAngles.y, 345f, 359f);
+		Assert.InRange(body.eulerAngles.y, 344.5f, 345.5f);
 		Assert.Equal(1.5f, idle.pitch);
 		Input.SetAxis("Horizontal", 0f);
 		Engine.Run(200);
