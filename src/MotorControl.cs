@@ -16,7 +16,7 @@ public class MotorControl : MonoBehaviour
 	bool isFail = false;
 	public bool isMobileControl = false;
 	bool isBodyTiltLeft = false;
-	bool isbodyTiltRight = false;
+	bool isBodyTiltRight = false;
 	
 	bool isBodyShaking = false;
 	float bodyShakeTargetAngle = 0f;
@@ -161,7 +161,7 @@ public class MotorControl : MonoBehaviour
 	/// </summary>
 	private void UpdateIdleSoundPitch()
 	{
-		if (isbodyTiltRight || isBodyTiltLeft)
+		if (isBodyTiltRight || isBodyTiltLeft)
 		{
 			idleSound1.audio.pitch -= idleSoundPitchDecrease;
 			if (idleSound1.audio.pitch < idleSoundLowestPitch) {
@@ -185,36 +185,36 @@ public class MotorControl : MonoBehaviour
 			// axis sign; the angle sign below follows the flags.
 			if (Input.GetAxis("Horizontal") > 0.0f)
 			{
-				isbodyTiltRight = false;
+				isBodyTiltRight = false;
 				isBodyTiltLeft = true;
 			}
 			else if (Input.GetAxis("Horizontal") < 0.0f)
 			{
-				isbodyTiltRight = true;
+				isBodyTiltRight = true;
 				isBodyTiltLeft = false;
 			}
 			else
 			{
 				isBodyTiltLeft = false;
-				isbodyTiltRight = false;
+				isBodyTiltRight = false;
 			}
 		}
 		else
 		{
 			if (myGameData.GetMobileInputSp() > 0.0f)
 			{
-				isbodyTiltRight = false;
+				isBodyTiltRight = false;
 				isBodyTiltLeft = true;
 			}
 			else if (myGameData.GetMobileInputSp() < 0.0f)
 			{
-				isbodyTiltRight = true;
+				isBodyTiltRight = true;
 				isBodyTiltLeft = false;
 			}
 			else
 			{
 				isBodyTiltLeft = false;
-				isbodyTiltRight = false;
+				isBodyTiltRight = false;
 			}
 			
 		}
@@ -222,15 +222,15 @@ public class MotorControl : MonoBehaviour
 		float tmpDegree = 0f;
 		float tmpAngle = BodyModel.transform.localEulerAngles.y;
 		
-		if (isbodyTiltRight && !isBodyTiltLeft)
+		if (isBodyTiltRight && !isBodyTiltLeft)
 		{
 			tmpDegree = -15f;
 		}
-		else if (isBodyTiltLeft && !isbodyTiltRight)
+		else if (isBodyTiltLeft && !isBodyTiltRight)
 		{
 			tmpDegree = 15f;
 		}
-		else if (!isbodyTiltRight && !isBodyTiltLeft)
+		else if (!isBodyTiltRight && !isBodyTiltLeft)
 		{
 			tmpDegree = 0f;
 		}
@@ -267,7 +267,7 @@ public class MotorControl : MonoBehaviour
 		
 		if (!isBodyShaking)
 		{
-			bodyShakeTargetAngle = isBodyTiltLeft ? 15f : (isbodyTiltRight ? -15f : 0f);
+			bodyShakeTargetAngle = isBodyTiltLeft ? 15f : (isBodyTiltRight ? -15f : 0f);
 			
 			// Same wrap-around fix as in UpdateBodyTilt, keeping the lerp on the short arc.
 			if (bodyShakeTargetAngle >= tmpAngle) 
