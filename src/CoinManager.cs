@@ -96,10 +96,10 @@ public class CoinManager : MonoBehaviour {
 			
 			if (tmpNum < 30)
 			{
-				(Coin1.transform.position) = CoinSpawnL1.position;
-				(Coin2.transform.position) = CoinSpawnL2.position;
-				(Coin3.transform.position) = CoinSpawnL3.position;
-				(Coin4.transform.position) = CoinSpawnL4.position;
+				Coin1.transform.position = CoinSpawnL1.position;
+				Coin2.transform.position = CoinSpawnL2.position;
+				Coin3.transform.position = CoinSpawnL3.position;
+				Coin4.transform.position = CoinSpawnL4.position;
 				
 				coin1b.SetIsAlive(true);
 				coin2b.SetIsAlive(true);
@@ -108,10 +108,10 @@ public class CoinManager : MonoBehaviour {
 			}
 			else if (tmpNum < 60)
 			{
-				(Coin1.transform.position) = CoinSpawnM1.position;
-				(Coin2.transform.position) = CoinSpawnM2.position;
-				(Coin3.transform.position) = CoinSpawnM3.position;
-				(Coin4.transform.position) = CoinSpawnM4.position;
+				Coin1.transform.position = CoinSpawnM1.position;
+				Coin2.transform.position = CoinSpawnM2.position;
+				Coin3.transform.position = CoinSpawnM3.position;
+				Coin4.transform.position = CoinSpawnM4.position;
 				
 				coin1b.SetIsAlive(true);
 				coin2b.SetIsAlive(true);
@@ -120,10 +120,10 @@ public class CoinManager : MonoBehaviour {
 			}
 			else
 			{
-				(Coin1.transform.position) = CoinSpawnR1.position;
-				(Coin2.transform.position) = CoinSpawnR2.position;
-				(Coin3.transform.position) = CoinSpawnR3.position;
-				(Coin4.transform.position) = CoinSpawnR4.position;
+				Coin1.transform.position = CoinSpawnR1.position;
+				Coin2.transform.position = CoinSpawnR2.position;
+				Coin3.transform.position = CoinSpawnR3.position;
+				Coin4.transform.position = CoinSpawnR4.position;
 				
 				coin1b.SetIsAlive(true);
 				coin2b.SetIsAlive(true);

@@ -90,8 +90,7 @@ public class MotorControl : MonoBehaviour
 	{
 		// Gives 1 at full health and 0 after game over, since health is clamped to zero before
 		// DoGameOverFly.
-		float result = myCurrentHealth/myFullHealth;
-		return result;
+		return myCurrentHealth/myFullHealth;
 	}
 	
 	public void DoBodyShake()
@@ -105,7 +104,7 @@ public class MotorControl : MonoBehaviour
 		// extend the zoom.
 		myCam.GetComponent<CamCrashZoom>().DoCamZoom();
 		
-		explosiveSFX.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+		explosiveSFX.transform.position = transform.position;
 		explosiveSFX.GetComponent<ParticleSystem>().Play();
 	}
 	
@@ -115,7 +114,7 @@ public class MotorControl : MonoBehaviour
 	/// </summary>
 	public void DoGameOverFly()
 	{
-		explosiveSFX.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+		explosiveSFX.transform.position = transform.position;
 		explosiveSFX.GetComponent<ParticleSystem>().Play();
 		
 		AudioSource.PlayClipAtPoint(crashBrakeSound, transform.position, 0.9f);
@@ -220,7 +219,7 @@ public class MotorControl : MonoBehaviour
 		}
 		
 		float tmpDegree = 0f;
-		float tmpAngle = BodyModel.transform.localEulerAngles.y;
+		float tmpAngle = BodyModel.localEulerAngles.y;
 		
 		if (isBodyTiltRight && !isBodyTiltLeft)
 		{
@@ -261,7 +260,7 @@ public class MotorControl : MonoBehaviour
 	
 	private void UpdateBodyShake()
 	{
-		float tmpAngle = BodyModel.transform.eulerAngles.y;
+		float tmpAngle = BodyModel.eulerAngles.y;
 		
 		float tmpValue = 0f;
 		

@@ -67,7 +67,7 @@ public class NPCarBehavior : MonoBehaviour {
 		myPC = GameObject.FindWithTag("Player");
 		
 		// Moves the root so the whole car prefab travels, not just the collider child.
-		myRoot = gameObject.transform.root.gameObject.transform;
+		myRoot = transform.root;
 		
 		crashAngleRotateSpeed = Random.Range(1f, 8f);
 		crashAroundSpeed = crashAngleRotateSpeed;
@@ -80,8 +80,7 @@ public class NPCarBehavior : MonoBehaviour {
 		if (otherTag == "Player")
 		{
 			// Assumes the collision has at least one contact point.
-			Vector3 tmpSparkLoc = colli.contacts[0].point;
-			SparkSfx.transform.position = tmpSparkLoc;
+			SparkSfx.transform.position = colli.contacts[0].point;
 			SparkSfx.GetComponent<ParticleSystem>().Play();
 			
 			HandlePlayerCollision();
@@ -156,7 +155,7 @@ public class NPCarBehavior : MonoBehaviour {
 		}
 		else if (i == 1)
 		{
-			tmpX = crashAroundSpeed * (randomX);
+			tmpX = crashAroundSpeed * randomX;
 		}
 		
 		// Overwrites the direction-based value above, so the crash side does not change the drift.

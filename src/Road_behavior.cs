@@ -37,7 +37,7 @@ public class Road_behavior : MonoBehaviour {
 		{
 			// Leapfrogs this segment to sit RoadLength ahead of JumpToTarget, so the segments form
 			// an endless loop.
-			transform.position = new Vector3 (transform.position.x,YFix,(JumpToTarget.transform.position.z + RoadLength));
+			transform.position = new Vector3 (transform.position.x,YFix,JumpToTarget.position.z + RoadLength);
 		}
 
 	}
