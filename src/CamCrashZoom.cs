@@ -83,7 +83,7 @@ public class CamCrashZoom : MonoBehaviour {
 		}
 		else if (countZoom > 50)
 		{
-			// Returns at one twentieth per frame, then line 700 snaps to exactly -33.52.
+			// Returns at one twentieth per frame, then the block below snaps to exactly -33.52.
 			float tmpZ = transform.position.z + (-33.52f - transform.position.z)/20f;
 			transform.position = new Vector3(transform.position.x,transform.position.y,tmpZ);
 		}

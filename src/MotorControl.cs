@@ -120,8 +120,7 @@ public class MotorControl : MonoBehaviour
 		AudioSource.PlayClipAtPoint(crashBrakeSound, transform.position, 0.9f);
 		
 		isFail = true;
-		// Disabling the source as well as stopping it keeps UpdateIdleSoundPitch from touching it
-		// again.
+		// isFail keeps UpdateIdleSoundPitch from touching the stopped, disabled source again.
 		idleSound1.audio.Stop();
 		idleSound1.audio.enabled = false;
 		myGameData.SetGameFail();
@@ -156,7 +155,7 @@ public class MotorControl : MonoBehaviour
 	
 	/// <summary>
 	/// Pitch drops while leaning and climbs while upright, clamped to 1.5..2.2. Start sets it to
-	/// 1.0, so the first frames jump to the 1.5 floor.
+	/// 1.0, so it climbs from there while upright and jumps to the 1.5 floor on the first lean.
 	/// </summary>
 	private void UpdateIdleSoundPitch()
 	{
@@ -234,7 +233,7 @@ public class MotorControl : MonoBehaviour
 			tmpDegree = 0f;
 		}
 		
-		// Euler y comes back as 0..360, so a target of -15 against a current 345 must stay -15,
+		// Euler y comes back as 0..360, so a target of -15 against a current 345 becomes 345,
 		// and a target of 15 against 350 becomes 375; otherwise the lerp would swing the long way
 		// round.
 		if (tmpDegree >= tmpAngle)
