@@ -178,6 +178,8 @@ public class JobTests
 		Assert.True(car.eulerAngles.x + car.eulerAngles.y > 0f);
 		Assert.InRange(At("BodyModel").eulerAngles.y, 0.5f, 15f);
 		Assert.InRange(cam.position.z, -32.5f, -32.4f);
+		// The thrown car drifts on x and z at random and may meet the rider again; only one crash is timed.
+		UnityEngine.Object.Destroy(car.gameObject);
 		Engine.Run(111);
 		Assert.Equal(-33.52f, cam.position.z);
 		Assert.True(At("BodyModel").eulerAngles.y < 0.1f || At("BodyModel").eulerAngles.y > 359.9f);
